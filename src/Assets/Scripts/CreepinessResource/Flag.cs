@@ -1,0 +1,18 @@
+using UnityEngine;
+using Debug = UnityEngine.Debug;
+
+public class Flag : MonoBehaviour
+{
+    
+    // Start is called before the first frame update
+    void Start()
+    {
+        
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        
+    }
+}

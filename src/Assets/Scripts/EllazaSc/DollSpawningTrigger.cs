@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class DollSpawningTrigger : MonoBehaviour
+{
+    public GameObject doll;
+    private void OnTriggerEnter(Collider other)
+    {
+        doll.SetActive(true);
+        Destroy(gameObject);
+    }
+}

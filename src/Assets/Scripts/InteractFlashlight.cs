@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class InteractFlashlight : Interactable
+{
+    protected override void Interact()
+    {
+        PlayerManager.instance.hasPickedUpFlashlight = true;
+        gameObject.SetActive(false);
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+using UnityEngine.Playables;
+
+public class KeyEnemy : AIEnemy
+{
+    
+}

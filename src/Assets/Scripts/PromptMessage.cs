@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class PromptMessage : MonoBehaviour {
+    public static PromptMessage instance;
+    private void Start() {
+        instance = this;
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+[CreateAssetMenu(fileName = "PlayerSciptableObject",menuName = "ScriptableObjects/PlayerObjects/Player")]
+public class PlayerScriptableObject : ScriptableObject
+{
+   public PlayerInteractionsScriptableObject playerInteractions;
+   public PlayerFlashlightScriptableObject playerFlashlight;
+}

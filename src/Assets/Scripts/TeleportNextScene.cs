@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class TeleportNextScene : Interactable
+{
+   protected override void Interact() {
+      ScenesManager.instance.LoadNextScene();
+   }
+}

@@ -1,0 +1,12 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+public class Battery : MonoBehaviour
+{
+    public static Battery instance;
+    public List<RawImage> batteryList;
+    void Start()
+    {
+        instance = this;
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class Flashlight : MonoBehaviour
+{
+    public static Flashlight instance;
+
+    void Start()
+    {
+        instance = this;
+    }
+}

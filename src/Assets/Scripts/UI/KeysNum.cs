@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class KeysNum : MonoBehaviour
+{
+    public static KeysNum instance;
+
+    void Start()
+    {
+        instance = this;
+    }
+}

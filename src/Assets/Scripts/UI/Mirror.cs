@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class Mirror : MonoBehaviour
+{
+
+    public static Mirror instance;
+
+    void Start()
+    {
+        instance = this;
+    }
+}
