@@ -32,15 +32,15 @@ public class EnemyController : MonoBehaviour
         {
             case EnemyType.KeyEnemy:
                 enemy = new KeyEnemy();
-                deathTimelineNum = 0;
+                deathTimelineNum = 1;
                 break;
             case EnemyType.EyesEnemy:
                 enemy = new EyesEnemy();
-                deathTimelineNum = 1;
+                deathTimelineNum = 0;
                 break;
             case EnemyType.BossEnemy:
                 enemy = new BossEnemy();
-                deathTimelineNum = 0;
+                deathTimelineNum = 3;
                 break;
         }
 

@@ -9,6 +9,14 @@ using UnityEngine;
 public class GameManager : MonoBehaviour
 {
     public static GameManager instance;
+
+    // The ids that Die's switch documents
+    public enum CauseOfDeath
+    {
+        DEFAULT,
+        MANEQUIN_FOOT
+    }
+
     [Header("Save Data")]
     [SerializeField] private int gameplayScene = 2;
     

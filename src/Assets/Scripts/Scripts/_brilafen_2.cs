@@ -37,7 +37,7 @@ public class _brilafen_2 : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        
+        m_Script = playerMirrorlight.GetComponent<MirrorReflection>();
     }
 
     // Update is called once per frame
@@ -134,6 +134,7 @@ public class _brilafen_2 : MonoBehaviour
                 return;
             }
 
+            GameManager.instance.Die((int)GameManager.CauseOfDeath.DEFAULT);
         }
     }
 

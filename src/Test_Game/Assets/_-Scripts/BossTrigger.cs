@@ -1,4 +1,3 @@
-using NavKeys;
 using UnityEngine;
 
 public class BossTrigger : MonoBehaviour

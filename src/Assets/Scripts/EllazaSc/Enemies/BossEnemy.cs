@@ -62,7 +62,7 @@ public class BossEnemy : EyesEnemy
 
     public override void GettingStunned(MonoBehaviour thisObject)
     {
-        if (!canStun)
+        if (!canStun || coolDown)
         {
             return;
         }
@@ -70,6 +70,7 @@ public class BossEnemy : EyesEnemy
         agent.isStopped = true;
         
         isEnemyStunned = true;
+        coolDown = true;
         thisObject.CallWithDelay(GettingUnstunned, stunDuration);
         thisObject.CallWithDelay(CoolDownTime, stunDuration + coolDownDuration);
     }
@@ -78,6 +79,11 @@ public class BossEnemy : EyesEnemy
     {
         isEnemyStunned = false;
         agent.isStopped = false;
+    }
+
+    public override void CoolDownTime()
+    {
+        coolDown = false;
     }
 
     public override void ReflectLight()
