@@ -72,6 +72,7 @@ public static class GameScenes
         var player = Obj("Player", Vector3.zero);
         player.tag = "Player";
         player.AddComponent<CharacterController>();
+        player.AddComponent<AudioSource>();
         var camera = Obj("Main Camera", new Vector3(0, 0.6f, 0), player.transform);
         camera.AddComponent<CinemachineVirtualCamera>();
         camera.AddComponent<AudioSource>();

@@ -19,7 +19,7 @@ namespace UnityEngine
             min.z <= other.max.z && max.z >= other.min.z;
 
         internal bool Contains(Vector3 p) =>
-            p.x > min.x && p.x < max.x && p.y > min.y && p.y < max.y && p.z > min.z && p.z < max.z;
+            p.x >= min.x && p.x <= max.x && p.y >= min.y && p.y <= max.y && p.z >= min.z && p.z <= max.z;
 
         // Distance along the ray to the box, or -1
         internal float Intersect(Vector3 origin, Vector3 direction)
