@@ -3,6 +3,7 @@ using Cinemachine;
 using UnityEngine;
 using UnityEngine.AI;
 using Xunit;
+using static GameScenes;
 
 // Jobs 12, 13 and 15: the enemies, the boss and the earlier enemy scripts
 public class EnemyTests
@@ -32,7 +33,13 @@ public class EnemyTests
         Assert.Equal(2f, agent.speed);
         Assert.True(Vector3.Distance(agent.destination, new Vector3(0, 0, 30)) <= 3f);
 
+        var wall = Obj("Wall", new Vector3(0, 1, 36));
+        Box(wall, new Vector3(4, 4, 1), false);
         Play.Put(new Vector3(0, 1, 40), -Ahead);
+        enemy.transform.forward = Ahead;
+        Host.Frame(Play.Dt);
+        Assert.Equal(2f, agent.speed);
+        wall.SetActive(false);
         enemy.transform.forward = Ahead;
         Host.Frame(Play.Dt);
         Assert.Equal(3f, agent.speed);

@@ -54,14 +54,15 @@ namespace UnityEngine
         public float radius = 0.5f;
         public bool isGrounded { get; private set; }
 
-        internal override Vector3 extents => new Vector3(radius, height / 2f, radius);
+        // A capsule lower than its width is a sphere
+        internal override Vector3 extents => new Vector3(radius, Math.Max(height, 2f * radius) / 2f, radius);
 
         // Moves by motion; the ground is y = 0
         public void Move(Vector3 motion)
         {
             if (!enabled) return;
             transform.position += motion;
-            float bottom = transform.position.y + center.y - height / 2f;
+            float bottom = transform.position.y + center.y - extents.y;
             isGrounded = bottom <= 0f;
             if (bottom < 0f) transform.position -= new Vector3(0, bottom, 0);
         }
