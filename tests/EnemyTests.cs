@@ -3,14 +3,12 @@ using Cinemachine;
 using UnityEngine;
 using UnityEngine.AI;
 using Xunit;
+using static Play;
 using static GameScenes;
 
 // Jobs 12, 13 and 15: the enemies, the boss and the earlier enemy scripts
 public class EnemyTests
 {
-    private static readonly Vector3 Ahead = Vector3.forward;
-    private static readonly Vector3 Spot = new Vector3(-10, 1, 0);
-
     // An enemy body in front of the spot, facing it
     private static GameObject Body(string name, float distance = 6f)
     {

@@ -5,6 +5,8 @@ using UnityEngine;
 public static class Play
 {
     public const float Dt = 0.1f;
+    public static readonly Vector3 Ahead = Vector3.forward;
+    public static readonly Vector3 Spot = new Vector3(-10, 1, 0);
 
     public static void Menu()
     {
@@ -45,4 +47,12 @@ public static class Play
     public static bool Logged(string text) => Host.log.Any(line => line.Contains(text));
 
     public static string Prompt => PromptMessage.instance.GetComponent<TMPro.TextMeshProUGUI>().text;
+
+    // A 2 m trigger box
+    public static GameObject Trigger(string name, Vector3 position, Transform parent = null)
+    {
+        var go = GameScenes.Obj(name, position, parent);
+        GameScenes.Box(go, new Vector3(2, 2, 2), true);
+        return go;
+    }
 }

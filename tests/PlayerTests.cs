@@ -3,12 +3,11 @@ using Cinemachine;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Play;
 
 // Jobs 2, 3 and 5 to 8: spawn, death, interaction, flashlight, UV light and the HUD
 public class PlayerTests
 {
-    private static readonly Vector3 Ahead = Vector3.forward;
-
     [Fact]
     public void SpawnsAtTheInitialCheckpointAndComesBackAtTheSavedOneWithTheFlashlight()
     {

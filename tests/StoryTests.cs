@@ -5,20 +5,12 @@ using Cinemachine;
 using TMPro;
 using UnityEngine;
 using Xunit;
+using static Play;
 using static GameScenes;
 
 // Jobs 17 to 20: the doll games, the maze, cutscenes and story
 public class StoryTests
 {
-    private static readonly Vector3 Ahead = Vector3.forward;
-
-    private static GameObject Trigger(string name, Vector3 position)
-    {
-        var go = Obj(name, position);
-        Box(go, new Vector3(2, 2, 2), true);
-        return go;
-    }
-
     private static Transform[] Waypoints(int count) =>
         Enumerable.Range(0, count).Select(i => Obj("Waypoint" + i, new Vector3(20 + 3 * i, 1.6f, 10)).transform).ToArray();
 

@@ -4,21 +4,12 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.AI;
 using Xunit;
+using static Play;
 using static GameScenes;
 
 // Jobs 1, 9 to 11, 14, 16 and 21: menu, doors, keys, hand mirror, creep enemy, mirror trap, sounds and lamps
 public class WorldTests
 {
-    private static readonly Vector3 Ahead = Vector3.forward;
-    private static readonly Vector3 Spot = new Vector3(-10, 1, 0);
-
-    private static GameObject Trigger(string name, Vector3 position, Transform parent = null)
-    {
-        var go = Obj(name, position, parent);
-        Box(go, new Vector3(2, 2, 2), true);
-        return go;
-    }
-
     [Fact]
     public void MenuOpensTheGuideTintsTheTextPlaysSoundsAndMovesBetweenScenes()
     {

@@ -24,7 +24,6 @@ namespace UnityEngine
         public static bool operator !=(Object a, Object b) => !(a == b);
         public override bool Equals(object other) => other is Object o ? this == o : other == null && !this;
         public override int GetHashCode() => base.GetHashCode();
-        public override string ToString() => name;
 
         public static void Destroy(Object obj, float t = 0f) => Host.Destroy(obj, t);
 

@@ -151,7 +151,6 @@ namespace UnityEngine.InputSystem
             return action;
         }
 
-        public InputAction FindAction(string actionName) => actions.FirstOrDefault(a => a.name == actionName);
         public void Enable() => actions.ForEach(a => a.Enable());
         public void Disable() => actions.ForEach(a => a.Disable());
     }

@@ -91,7 +91,6 @@ namespace UnityEngine
         public Collider collider;
         public float distance;
         public Vector3 point;
-        public Transform transform => collider.transform;
     }
 
     public static class Physics
