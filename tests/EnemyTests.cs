@@ -146,7 +146,7 @@ public class EnemyTests
         Assert.Equal(3.5f, body.GetComponent<NavMeshAgent>().speed);
 
         Touch(body.transform);
-        Assert.True(player == null && Play.Logged("Player is here"));
+        Assert.True(player == null && PlayerManager.instance != null);
     }
 
     [Fact]

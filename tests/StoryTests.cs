@@ -125,7 +125,7 @@ public class StoryTests
         Play.Wait(3.1f + 14.8f);
         Assert.True(doll != null);
         Play.Wait(0.3f);
-        Assert.True(doll == null && Play.Logged("your dead"));
+        Assert.True(doll == null && Play.Logged("your dead") && PlayerManager.instance != null);
     }
 
     [Fact]

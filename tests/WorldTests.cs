@@ -44,6 +44,9 @@ public class WorldTests
         scenes.MainMenu();
         Play.Frames(2);
         Assert.Equal(0, scenes.currentScene.buildIndex);
+        scenes.GamePlay();
+        Play.Frames(2);
+        Assert.True(PlayerManager.instance != null);
         scenes.Exit();
         Assert.True(Host.quitRequested);
     }

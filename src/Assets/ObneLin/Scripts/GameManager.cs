@@ -46,7 +46,7 @@ public class GameManager : MonoBehaviour
 
     private void SpawnPlayer()
     {
-        if (playerInstantiated)
+        if (playerInstantiated && PlayerManager.instance != null)
         {
             Debug.Log("Player is here");
             return;
