@@ -61,6 +61,10 @@ public class EnemyTests
         enemy.transform.forward = Ahead;
         Host.Frame(Play.Dt);
         Assert.Equal(2f, enemy.enemy.agent.speed);
+        Play.Put(enemy.transform.position + new Vector3(2, 0.5f, 1), Ahead);
+        enemy.transform.forward = Ahead;
+        Host.Frame(Play.Dt);
+        Assert.Equal(2f, enemy.enemy.agent.speed);
     }
 
     [Theory]
@@ -119,6 +123,8 @@ public class EnemyTests
         Assert.True(mirror.GetBool("isEquipped"));
         Play.Wait(3.5f);
         Assert.True(boss == null && Play.Logged("[timeline] EndScene"));
+        Play.Wait(5.5f);
+        Assert.Single(Host.log, line => line == "[timeline] EndScene");
     }
 
     // The earlier scripts see the player when their ray meets the collider of its "Main Camera"
@@ -162,8 +168,12 @@ public class EnemyTests
         particles.gameObject.AddComponent<EnergyExpoPartFlag>();
         var mesh = GameScenes.Obj("Mesh", Vector3.zero, body.transform).AddComponent<SkinnedMeshRenderer>();
         var rig = GameScenes.Obj("Rig", Vector3.zero, body.transform).AddComponent<RigFlag>();
+        var mirror = player.GetComponentInChildren<HandMirror>().GetComponent<Animator>();
+        Play.Put(Spot, new Vector3(1, 0, 1));
+        Assert.False(mirror.GetBool("isEquipped"));
+        Play.Put(Spot, Ahead);
         Play.Frames(2);
-        Assert.True(player.GetComponentInChildren<HandMirror>().GetComponent<Animator>().GetBool("isEquipped"));
+        Assert.True(mirror.GetBool("isEquipped"));
         Assert.Equal(4f, player.GetComponentInChildren<MirrorReflection>().GetComponent<Light>().intensity);
         Assert.Equal(3f, enemy.agent.speed);
 
@@ -212,7 +222,7 @@ public class EnemyTests
         enemy.centrePoint = body.transform;
         mirrorLight.enabled = false;
         Play.Frames(2);
-        Assert.True(mirrorLight.enabled);
+        Assert.True(mirrorLight.enabled && enemy.agent.speed == 4f);
         Assert.Equal(4f, enemy.playerMirrorlight.intensity);
 
         Play.Put(Spot, -Ahead);

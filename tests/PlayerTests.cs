@@ -14,6 +14,7 @@ public class PlayerTests
         var player = Play.Game();
         Assert.Equal(new Vector3(0, 1, 0), player.transform.position);
         Play.Press(KeyCode.F);
+        Host.Find<SaveCheckpoint>().Single().transform.forward = Vector3.right;
         Play.Put(new Vector3(0, 1, 9), Ahead);
         Assert.Equal(new Vector3(0, 1, 9), GameManager.instance.lastKnownCheckpointPosition);
         Assert.True(GameManager.instance.hasPickedUpFlashlight);
@@ -22,6 +23,7 @@ public class PlayerTests
         Play.Wait(4.5f);
         Assert.NotSame(player, PlayerManager.instance);
         Assert.Equal(new Vector3(0, 1, 9), PlayerManager.instance.transform.position);
+        Assert.Equal(Vector3.right, PlayerManager.instance.transform.forward);
         Assert.True(PlayerManager.instance.hasPickedUpFlashlight);
     }
 
@@ -98,9 +100,17 @@ public class PlayerTests
         Play.Press(KeyCode.R);
         var flashlightAnimator = player.GetComponentInChildren<Light>().GetComponent<Animator>();
         Assert.True(flashlightAnimator.GetBool("isEquipped"));
-        player.GetComponentInChildren<HandMirror>().GetComponent<Animator>().SetBool("isEquipped", true);
+        var mirror = player.GetComponentInChildren<HandMirror>().GetComponent<Animator>();
+        mirror.SetBool("isEquipped", true);
         Host.Frame(Play.Dt);
         Assert.False(player.isFlashLightOn || flashlightAnimator.GetBool("isEquipped"));
+        mirror.SetBool("isEquipped", false);
+        player.hasBattery = true;
+        Play.Press(KeyCode.Q);
+        Play.Press(KeyCode.U);
+        mirror.SetBool("isEquipped", true);
+        Play.Wait(3f);
+        Assert.True(!player.isUVOn && player.GetComponentInChildren<Light>().color.r < 0.1f);
     }
 
     [Fact]
@@ -141,6 +151,9 @@ public class PlayerTests
 
         Play.Press(KeyCode.U);
         Assert.True(player.isUVOn && !player.isFlashLightOn);
+        Play.Press(KeyCode.R);
+        Assert.False(player.isUVOn);
+        Play.Press(KeyCode.U);
         Play.Wait(19.5f);
         Assert.True(player.isUVOn);
         Play.Wait(1f);
@@ -174,5 +187,25 @@ public class PlayerTests
         Play.Press(KeyCode.R);
         Assert.All(icons, icon => Assert.True(icon.enabled));
         Assert.Equal("2", KeysNum.instance.GetComponent<TMPro.TextMeshProUGUI>().text);
+    }
+
+    [Fact]
+    public void TheHudWorksWhenThePlayerStartsBeforeIt()
+    {
+        Play.Menu();
+        Host.AddScene("PlayerFirst", () =>
+        {
+            var player = Object.Instantiate(GameScenes.playerPrefab, new Vector3(0, 1, 0), Quaternion.identity).GetComponent<PlayerManager>();
+            player.numOfKeysHeld = 2;
+            player.charge = 60f;
+            GameScenes.BuildHud();
+            GameScenes.Interactable<InteractFlashlight>("FlashlightPickup", new Vector3(0, 1.6f, 2), "Pick up the flashlight");
+        });
+        Host.LoadScene(3);
+        Play.Frames(2);
+        Assert.Equal("Pick up the flashlight", Play.Prompt);
+        Assert.True(Host.Find<Battery>().Single().batteryList[1].enabled);
+        Assert.Equal("2", KeysNum.instance.GetComponent<TMPro.TextMeshProUGUI>().text);
+        Assert.All(new MonoBehaviour[] { Flashlight.instance, Mirror.instance, UV.instance }, icon => Assert.False(icon.GetComponent<RawImage>().enabled));
     }
 }

@@ -99,9 +99,9 @@ public class WorldTests
         Play.Put(new Vector3(10, 1, 0), Ahead);
         Assert.False(frame.GetBool("isClose"));
         Play.Put(Spot, Ahead);
-        player.numOfKeysHeld = 2;
+        player.numOfKeysHeld = 3;
         Play.Put(new Vector3(10, 1, 0), Ahead);
-        Assert.True(frame.GetBool("isClose") && player.numOfKeysHeld == 0);
+        Assert.True(frame.GetBool("isClose") && player.numOfKeysHeld == 1);
         Assert.True(first.promptMessage == "" && second.promptMessage == "" && trigger == null);
     }
 
@@ -122,6 +122,9 @@ public class WorldTests
         mannequin.agent = body.AddComponent<NavMeshAgent>();
         mannequin.centrePoint = body.transform;
         var pickup = Trigger("PickupKey", Spot).AddComponent<PickupKey>();
+        Box(Obj("Crate", Spot), Vector3.one, false);
+        Play.Press(KeyCode.X);
+        Assert.True(pickup != null && mannequin != null);
         Play.Put(Spot, Ahead);
         Play.Press(KeyCode.X);
         Assert.True(pickup == null && mannequin == null);
@@ -171,6 +174,8 @@ public class WorldTests
         Play.Frames(1);
         enemy.enemy.agent.isStopped = true;
         enemy.transform.forward = -Ahead;
+        Play.Put(new Vector3(-7, 1, 1), Ahead);
+        Assert.False(animator.GetBool("isEquipped"));
         Play.Put(Spot, Ahead);
         Assert.True(animator.GetBool("isEquipped") && light.intensity == 4f);
         Play.Put(new Vector3(-10, 1, -5), Ahead);

@@ -11,6 +11,7 @@ public class EndSceneTrigger : MonoBehaviour
         if (boss == null)
         {
             endScene.Play();
+            enabled = false;
         }
     }
 }

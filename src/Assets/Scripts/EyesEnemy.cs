@@ -9,7 +9,7 @@ public class EyesEnemy : AIEnemy
 
     public override void CheckPlayerEyeSight(MonoBehaviour thisObject, Transform eyes)
     {
-        if (Vector3.Dot(eyes.forward, player.transform.position - eyes.position) >= 0.9)
+        if (Vector3.Dot(eyes.forward, (player.transform.position - eyes.position).normalized) >= 0.9)
         {
             if (Vector3.Distance(player.transform.position, thisObject.transform.position) < reflectionDistance)
             {

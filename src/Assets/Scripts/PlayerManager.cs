@@ -102,6 +102,8 @@ public class PlayerManager : MonoBehaviour
             flashLightAnimation.SetBool("isEquipped", false);
             isFlashLightEquipped = false;
             isFlashLightOn = false;
+            isUVOn = false;
+            targetColor = offColor;
         }
         
         PlayerInteract();
@@ -256,6 +258,7 @@ public class PlayerManager : MonoBehaviour
                 lightLerpSpeed = fastLerp;
                 targetColor = offColor;
                 isFlashLightOn = false;
+                isUVOn = false;
                 if(AudioManager.instance == null) {
                     Debug.LogError("No AudioManager");
                     return;

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class PromptMessage : MonoBehaviour {
     public static PromptMessage instance;
-    private void Start() {
+    private void Awake() {
         instance = this;
     }
 }

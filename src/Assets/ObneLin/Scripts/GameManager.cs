@@ -70,7 +70,7 @@ public class GameManager : MonoBehaviour
             else
             {
                 var player = Instantiate(this.player, lastKnownCheckpointPosition, Quaternion.identity);
-                player.transform.forward = initialCheckpoint.forward;
+                player.transform.forward = lastKnownCheckpointForward;
                 playerInstantiated = true;
                 Debug.Log($"Spawning at {lastKnownCheckpointPosition}");
             }

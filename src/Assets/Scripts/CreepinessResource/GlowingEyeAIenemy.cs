@@ -97,7 +97,7 @@ public class GlowingEyeAIenemy : MonoBehaviour
     void CheckPlayerEyeSight()
     {
         // check if player sight toward monster && distance to monster is less than the max distance
-        if (Vector3.Dot(player.transform.forward, transform.position - player.transform.position) >= 0.9 )
+        if (Vector3.Dot(player.transform.forward, (transform.position - player.transform.position).normalized) >= 0.9 )
         {
             // if player distance under the max distance equip the mirror and light it up
             if (Vector3.Distance(player.transform.position, transform.position) < maxDistance )

@@ -41,7 +41,7 @@ public class DoubleDoorTrigger : MonoBehaviour
             return;
         }
 
-        if (numOfNeededKeys == numOfKeysHeld)
+        if (numOfNeededKeys <= numOfKeysHeld)
         {
             if (!animator.GetBool("isClose"))
             {

@@ -5,7 +5,7 @@ public class PickupKey : MonoBehaviour
 
     private void OnTriggerStay(Collider other)
     {
-        if (Input.GetKeyDown(KeyCode.X))
+        if (other.CompareTag("Player") && Input.GetKeyDown(KeyCode.X))
         {
             Destroy(gameObject);
             KeyMannequin.instance.killMannequin();

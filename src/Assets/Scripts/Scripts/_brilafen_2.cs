@@ -112,6 +112,7 @@ public class _brilafen_2 : MonoBehaviour
                 
             case enemy.chasing:
                 
+                agent.speed = chasingSpeed;
                 agent.SetDestination(player.transform.position);
                 if(Vector3.Distance(transform.position, player.transform.position) > maxDistance)
                 {

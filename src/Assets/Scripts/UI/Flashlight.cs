@@ -4,7 +4,7 @@ public class Flashlight : MonoBehaviour
 {
     public static Flashlight instance;
 
-    void Start()
+    void Awake()
     {
         instance = this;
     }

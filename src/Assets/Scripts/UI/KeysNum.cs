@@ -4,7 +4,7 @@ public class KeysNum : MonoBehaviour
 {
     public static KeysNum instance;
 
-    void Start()
+    void Awake()
     {
         instance = this;
     }

@@ -5,7 +5,7 @@ public class Mirror : MonoBehaviour
 
     public static Mirror instance;
 
-    void Start()
+    void Awake()
     {
         instance = this;
     }

@@ -5,7 +5,7 @@ public class UV : MonoBehaviour
 
     public static UV instance;
     // Start is called before the first frame update
-    void Start()
+    void Awake()
     {
         instance = this;
     }

@@ -57,7 +57,7 @@ public abstract class AIEnemy
     {
         RaycastHit hit;
         
-        float eyesDirection = Vector3.Dot(eyes.forward, player.transform.position - thisObject.transform.position);
+        float eyesDirection = Vector3.Dot(eyes.forward, (player.transform.position - thisObject.transform.position).normalized);
 
         if (Vector3.Distance(thisObject.transform.position, player.transform.position) > maxDistance)
         {

@@ -5,7 +5,7 @@ public class Battery : MonoBehaviour
 {
     public static Battery instance;
     public List<RawImage> batteryList;
-    void Start()
+    void Awake()
     {
         instance = this;
     }
