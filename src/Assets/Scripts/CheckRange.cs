@@ -2,20 +2,20 @@ using UnityEngine;
 
 public class CheckRange : MonoBehaviour
 {
-   private InteractPEnemy script;
+   private InteractPEnemy interactPEnemy;
    private void OnTriggerEnter(Collider other) {
       if (other.gameObject.CompareTag("PatrolEnemy")) {
-         script = other.GetComponent<InteractPEnemy>();
+         interactPEnemy = other.GetComponent<InteractPEnemy>();
 
-         script.SetInTrapRange(true);
+         interactPEnemy.SetInTrapRange(true);
          
-         script.SetNearByMirror(transform);
+         interactPEnemy.SetNearByMirror(transform);
       }
    }
 
    private void OnTriggerExit(Collider other) {
       if (other.gameObject.CompareTag("PatrolEnemy")) {
-         script.SetInTrapRange(false);
+         interactPEnemy.SetInTrapRange(false);
       }
    }
 }

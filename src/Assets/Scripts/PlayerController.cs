@@ -25,8 +25,8 @@ public class playerController : MonoBehaviour
    [SerializeField]
    private bool invM;
    
-   // declaring Player's rotation limit
-   private float vertRotationLimit = 0;
+   // declaring Player's vertical rotation
+   private float vertRotation = 0;
    
    // declaring crouching variable
    public bool isCruching;
@@ -62,10 +62,10 @@ public class playerController : MonoBehaviour
             float horzRotation = transform.rotation.eulerAngles.y + mouseInput.x;
 
             float invert = invM ? 1f : -1f;
-            vertRotationLimit += mouseInput.y * invert;
-            vertRotationLimit = Mathf.Clamp(vertRotationLimit, -70, 70);
+            vertRotation += mouseInput.y * invert;
+            vertRotation = Mathf.Clamp(vertRotation, -70, 70);
 
-            transform.rotation = Quaternion.Euler(vertRotationLimit, horzRotation, transform.rotation.z);
+            transform.rotation = Quaternion.Euler(vertRotation, horzRotation, transform.rotation.z);
    }
    
    // This method manage the player crouching

@@ -14,7 +14,7 @@ public class GlowingEyeAIenemy : MonoBehaviour
     private Animator mirrorAnimator;
 
     
-    private MirrorReflection m_Script;
+    private MirrorReflection mirrorReflection;
     
 
     ParticleSystem expoPartical;

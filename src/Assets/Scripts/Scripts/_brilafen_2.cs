@@ -9,7 +9,7 @@ public class _brilafen_2 : MonoBehaviour
     public Light playerMirrorlight;
     
     
-    private MirrorReflection m_Script;
+    private MirrorReflection mirrorReflection;
     
     public NavMeshAgent agent;
 
@@ -37,7 +37,7 @@ public class _brilafen_2 : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        m_Script = playerMirrorlight.GetComponent<MirrorReflection>();
+        mirrorReflection = playerMirrorlight.GetComponent<MirrorReflection>();
     }
 
     // Update is called once per frame
@@ -52,14 +52,14 @@ public class _brilafen_2 : MonoBehaviour
             if (Vector3.Distance(player.transform.position, transform.position) < maxDistance )
             {
                 playerMirrorlight.intensity = 4;
-                m_Script.enabled = true;
+                mirrorReflection.enabled = true;
             } 
             // if the player distance to monster exceeds the max distance then unable the mirror light intensity
             // and unable the partial of mannequin force
             else
             {
                 playerMirrorlight.intensity = 0;
-                m_Script.enabled = false;
+                mirrorReflection.enabled = false;
             }
         }
         else

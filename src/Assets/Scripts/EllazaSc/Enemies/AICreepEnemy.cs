@@ -160,9 +160,9 @@ public class AICreepEnemy : MonoBehaviour
     {
         RaycastHit hit;
         
-        Vector3 hitDi = (target.position - transform.position).normalized;
+        Vector3 hitDirection = (target.position - transform.position).normalized;
         
-        if (Physics.Raycast(transform.position, hitDi, out hit))
+        if (Physics.Raycast(transform.position, hitDirection, out hit))
         {
             if (hit.collider.GetComponent<PlayerManager>() != null)
             {

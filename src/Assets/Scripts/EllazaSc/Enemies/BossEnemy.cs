@@ -18,9 +18,9 @@ public class BossEnemy : EyesEnemy
     {
         RaycastHit hit;
         
-        Vector3 hitDi = (player.transform.position - eyes.position).normalized;
+        Vector3 hitDirection = (player.transform.position - eyes.position).normalized;
         
-        if (Physics.Raycast(eyes.position, hitDi, out hit))
+        if (Physics.Raycast(eyes.position, hitDirection, out hit))
         {
             if (hit.collider.GetComponent<PlayerManager>() != null)
             {
