@@ -17,8 +17,8 @@ public class InteractDoll : Interactable
         if (DollGame.instance._count < 3)
         {
             
-            transform.transform.position = DollGame.instance.waypointList[DollGame.instance.i].transform.position;
-            transform.transform.localRotation = DollGame.instance.waypointList[DollGame.instance.i].transform.localRotation;
+            transform.position = DollGame.instance.waypointList[DollGame.instance.i].transform.position;
+            transform.localRotation = DollGame.instance.waypointList[DollGame.instance.i].transform.localRotation;
             DollGame.instance.i++;
             DollGame.instance._count++;
             Debug.Log("find me again");

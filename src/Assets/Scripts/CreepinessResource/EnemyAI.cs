@@ -28,7 +28,7 @@ public class EnemyAI : MonoBehaviour
 
     private float waitCounter_2;
     private float waitTime_2 = 10f;
-    enemy enemyState = new enemy();
+    enemy enemyState = enemy.patrolling;
 
     
 

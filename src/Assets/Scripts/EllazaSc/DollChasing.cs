@@ -53,8 +53,8 @@ public class DollChasing : MonoBehaviour
     {
         Debug.Log("find me if you can ..... after 3 sec");
         yield return new WaitForSeconds(3f);
-        transform.transform.position = waypointList[i].position;
-        transform.transform.rotation = waypointList[i].transform.rotation;
+        transform.position = waypointList[i].position;
+        transform.rotation = waypointList[i].transform.rotation;
         i++;
         flashLight.SetActive(true);
         startTimer = true;

@@ -113,8 +113,8 @@ public class DollGame : MonoBehaviour
         virtualCamera.enabled = true;
         
         flashlight.SetActive(true);
-        transform.transform.position = waypointList[i].transform.position;
-        transform.transform.localRotation = waypointList[i].transform.localRotation;
+        transform.position = waypointList[i].transform.position;
+        transform.localRotation = waypointList[i].transform.localRotation;
         i++;
         _count++;
         Debug.Log("find me again");

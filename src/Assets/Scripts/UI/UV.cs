@@ -4,7 +4,6 @@ public class UV : MonoBehaviour
 {
 
     public static UV instance;
-    // Start is called before the first frame update
     void Awake()
     {
         instance = this;
