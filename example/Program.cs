@@ -42,8 +42,9 @@ public static class Program
         {
             case "hold":
                 var keys = words.Skip(1).SkipLast(1).Select(Enum.Parse<KeyCode>).ToArray();
+                int frames = int.Parse(words[^1]);
                 Host.Hold(keys);
-                for (int i = int.Parse(words[^1]); i > 0; i--) Host.Frame(DeltaTime);
+                for (int i = frames; i > 0; i--) Host.Frame(DeltaTime);
                 Host.Release(keys);
                 break;
             case "press":

@@ -51,6 +51,7 @@ public class MovingTests
         Host.MoveMouse(0, 100);
         Host.Frame(0.1f);
         Assert.Equal(70f, player.transform.eulerAngles.x, 1);
+        Assert.Equal(0f, (player.transform.rotation * Vector3.right).y, 4);
 
         Host.Hold(KeyCode.D);
         Host.Frame(0.1f);

@@ -25,6 +25,14 @@ public class PlayerTests
         Assert.Equal(new Vector3(0, 1, 9), PlayerManager.instance.transform.position);
         Assert.Equal(Vector3.right, PlayerManager.instance.transform.forward);
         Assert.True(PlayerManager.instance.hasPickedUpFlashlight);
+        Assert.False(Play.Logged("No inital checkpoint"));
+        Assert.Single(Host.Find<Transform>(), t => t.name == "AudioManager");
+
+        var later = Trigger("LaterCheckpoint", Spot);
+        GameScenes.Add<SaveCheckpoint>(later, ("spawnPoint", later.transform));
+        Play.Put(Spot, Ahead);
+        Play.Put(new Vector3(0, 1, 9), Ahead);
+        Assert.Equal(Spot, GameManager.instance.lastKnownCheckpointPosition);
     }
 
     [Theory]

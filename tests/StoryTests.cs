@@ -76,6 +76,9 @@ public class StoryTests
         character.SetActive(false);
         var trigger = Trigger("SpowingTrigger", new Vector3(-20, 1, 0));
         trigger.AddComponent<SpowingTrigger>().dollCharacter = character;
+        Box(Obj("Crate", new Vector3(-20, 1, 0)), Vector3.one, false);
+        Play.Frames(1);
+        Assert.False(character.activeSelf);
         Play.Put(new Vector3(-20, 1, 0), Ahead);
         Assert.True(character.activeSelf && !trigger.activeSelf);
 

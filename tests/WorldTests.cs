@@ -44,6 +44,7 @@ public class WorldTests
         scenes.MainMenu();
         Play.Frames(2);
         Assert.Equal(0, scenes.currentScene.buildIndex);
+        Assert.Equal(2, Host.Find<Transform>().Count(t => t.name is "UIAudioManager" or "ScenesManager"));
         scenes.GamePlay();
         Play.Frames(2);
         Assert.True(PlayerManager.instance != null);
@@ -83,6 +84,7 @@ public class WorldTests
         Assert.True(free.GetBool("isOpen") && !free.GetBool("isClose"));
         Play.Put(new Vector3(20, 1, 0), Ahead);
         Assert.True(locked.GetBool("isOpen") && lockTrigger == null);
+        Assert.Single(Host.log, line => line.Contains("[sound] knock"));
     }
 
     [Fact]
@@ -276,6 +278,16 @@ public class WorldTests
         Assert.Equal("Push using F", Play.Prompt);
         Play.Press(KeyCode.F);
         Assert.True(mannequin == null);
+
+        var first = Interactable<InteractPEnemy>("First", new Vector3(-10, 1.6f, 11), "");
+        first.gameObject.tag = "PatrolEnemy";
+        Play.Frames(1);
+        var second = Interactable<InteractPEnemy>("Second", new Vector3(-10, 1.6f, 11), "");
+        second.gameObject.tag = "PatrolEnemy";
+        Play.Frames(1);
+        first.transform.position = new Vector3(-10, 1.6f, 20);
+        Play.Frames(1);
+        Assert.True(second.inTrapRange && !first.inTrapRange);
     }
 
     [Fact]

@@ -15,7 +15,7 @@ public class CheckRange : MonoBehaviour
 
    private void OnTriggerExit(Collider other) {
       if (other.gameObject.CompareTag("PatrolEnemy")) {
-         interactPEnemy.SetInTrapRange(false);
+         other.GetComponent<InteractPEnemy>().SetInTrapRange(false);
       }
    }
 }

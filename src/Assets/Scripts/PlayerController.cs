@@ -65,7 +65,7 @@ public class playerController : MonoBehaviour
             vertRotation += mouseInput.y * invert;
             vertRotation = Mathf.Clamp(vertRotation, -70, 70);
 
-            transform.rotation = Quaternion.Euler(vertRotation, horzRotation, transform.rotation.z);
+            transform.rotation = Quaternion.Euler(vertRotation, horzRotation, transform.rotation.eulerAngles.z);
    }
    
    // This method manage the player crouching

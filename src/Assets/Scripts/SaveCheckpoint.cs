@@ -5,7 +5,7 @@ public class SaveCheckpoint : MonoBehaviour
    [SerializeField]
    private Transform spawnPoint;
    private void OnTriggerEnter(Collider other) {
-      if(other.gameObject.CompareTag("Player")) {
+      if(enabled && other.gameObject.CompareTag("Player")) {
          GameManager.instance.UpdateLastKnownCheckpoint(spawnPoint, PlayerManager.instance.hasPickedUpFlashlight);
          enabled = false;
       }

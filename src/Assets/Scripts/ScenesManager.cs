@@ -11,7 +11,7 @@ public class ScenesManager : MonoBehaviour
         DontDestroyOnLoad(this);
         if (instance != null && instance != this)
         {
-            Destroy(this);
+            Destroy(gameObject);
         }
         else
         {

@@ -19,7 +19,7 @@ public class SingleDoorShut : MonoBehaviour
 
 
    private void OnTriggerEnter(Collider other) {
-      if(other.gameObject.CompareTag("Player")) {
+      if(enabled && other.gameObject.CompareTag("Player")) {
          if(animator.GetBool("isOpen")) {
             animator.SetBool("isOpen", false);
             animator.SetBool("isClose", true);

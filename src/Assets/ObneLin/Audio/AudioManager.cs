@@ -36,7 +36,7 @@ public class AudioManager : MonoBehaviour
         DontDestroyOnLoad(this);
         if (instance != null && instance != this)
         {
-            Destroy(this);
+            Destroy(gameObject);
         }
         else
         {

@@ -35,6 +35,7 @@ public class GameManager : MonoBehaviour
         if (instance != null && instance != this)
         {
             Destroy(this);
+            return;
         }
         else
         {

@@ -6,7 +6,7 @@ public class SpowingTrigger : MonoBehaviour
     public GameObject dollCharacter;
     private void OnTriggerEnter(Collider other)
     {
-
+        if (!other.gameObject.CompareTag("Player")) return;
         dollCharacter.SetActive(true);
         gameObject.SetActive(false);
         
